@@ -4,6 +4,8 @@ using UnityEngine;
 [Serializable]
 public partial class VideoPlay : MonoBehaviour
 {
+	public GameObject audioObject;
+	public bool count;
 	public VideoPlay()
 	{
 		count = true;

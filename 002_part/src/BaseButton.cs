@@ -31,10 +31,8 @@ public class BaseButton : MonoBehaviour {
 	// Use this for initialization
 	protected virtual void Start () 
     {
-        // Both sizes start as the scene scale, so scaling only works when m_v3SelectedSize is
-        // changed later.
+        // The normal size is the scene scale; the selected size is kept as the scene sets it.
         m_v3NormalSize = transform.localScale;
-        m_v3SelectedSize = transform.localScale;
         m_gData = GlobalData.GetGlobalData();
 
         // sets texture if texture exists

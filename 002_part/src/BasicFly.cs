@@ -146,7 +146,7 @@ public class BasicFly : Insect
                 if (m_gameManager)
                 {
                     // If we just killed a fly with the correct answer, decrement out current on screen
-                    if (m_eType == InsectType.eBFly && m_gameManager.GetAnswer() == m_nNumber && m_gameManager.GetAnswer() == m_nCurrCorrect)
+                    if (m_eType == Spawner.InsectType.eBFly && m_gameManager.GetAnswer() == m_nNumber && m_gameManager.GetAnswer() == m_nCurrCorrect)
                     {
                         m_gameManager.m_aiManager.m_nNumRightAnswersOnScreen--;
                     }

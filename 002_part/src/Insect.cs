@@ -236,7 +236,7 @@ public class Insect : MonoBehaviour
                 // Every left click kills the insect first; only a plain fly then checks whether
                 // the number was right.
                 ChangeState(InsectState.eDead);
-                if (m_eType == Spawner.InsectType.eFly && m_gameManager != null)
+                if (m_eType == Spawner.InsectType.eBFly && m_gameManager != null)
                 {
                     if (m_gameManager.GetAnswer() == m_nNumber)
                     {

@@ -51,7 +51,7 @@ public class Spawner : MonoBehaviour
         }
 	}
 
-	public bool SpawnInsect(InsectType eType, int nResult)
+	public bool SpawnInsect(InsectType eType, int nResult = 0)
 	{
 		if(m_fSpawnTimer >= m_fTimeBetweenSpawns)
 		{
@@ -63,9 +63,9 @@ public class Spawner : MonoBehaviour
             {
                 case InsectType.eBFly:
                 {
-                    // The int overload of Random.Range excludes the upper bound, so the last fly
-                    // prefab is never picked and a single-prefab array always yields index 0.
-                    int random = Random.Range(0, m_flyPrefab.Length - 1);
+                    // The int overload of Random.Range excludes the upper bound, so every fly
+                    // prefab can be picked.
+                    int random = Random.Range(0, m_flyPrefab.Length);
                     if(GlobalData.GetGlobalData().m_nGrade == 1)
                     {
                         // This writes onto the prefab itself, so the scale and speed carry over to
@@ -86,7 +86,7 @@ public class Spawner : MonoBehaviour
                 {
                     if(GlobalData.GetGlobalData().m_nGrade == 1)
 					{
-						int random = Random.Range(0, m_flyPrefab.Length - 1);
+						int random = Random.Range(0, m_flyPrefab.Length);
 
 						m_flyPrefab[random].m_v3IntialScale = m_GlobalData.GetFirstGradeFlyScale();
 						m_flyPrefab[random].m_fInitialSpeed = 1.0f;
@@ -98,7 +98,7 @@ public class Spawner : MonoBehaviour
 					}
  					else if(GlobalData.GetGlobalData().m_nGrade == 3)         
 					{                                                         
-						int random = Random.Range(0, m_flyPrefab.Length - 1); 
+						int random = Random.Range(0, m_flyPrefab.Length); 
 						                                                      
 						insect = (BasicFly)Instantiate(m_flyPrefab[random]);  
 						eType = InsectType.eBFly;                             
@@ -113,7 +113,7 @@ public class Spawner : MonoBehaviour
                 {
                     if(GlobalData.GetGlobalData().m_nGrade == 1)
 					{
-						int random = Random.Range(0, m_flyPrefab.Length - 1);
+						int random = Random.Range(0, m_flyPrefab.Length);
 
 						m_flyPrefab[random].m_v3IntialScale = m_GlobalData.GetFirstGradeFlyScale();
 						m_flyPrefab[random].m_fInitialSpeed = 1.0f;
@@ -123,7 +123,7 @@ public class Spawner : MonoBehaviour
 					}
 					else if(GlobalData.GetGlobalData().m_nGrade == 2)
 					{
-						int random = Random.Range(0, m_flyPrefab.Length - 1);
+						int random = Random.Range(0, m_flyPrefab.Length);
 
 						m_flyPrefab[random].m_v3IntialScale = m_GlobalData.GetSecondGradeFlyScale();
 						m_flyPrefab[random].m_fInitialSpeed = 1.5f;
@@ -183,7 +183,7 @@ public class Spawner : MonoBehaviour
 
             Insect insect = null;
 
-			int random = Random.Range(0, m_flyPrefab.Length-1);
+			int random = Random.Range(0, m_flyPrefab.Length);
             insect = (BasicFly)Instantiate(m_flyPrefab[random]);
 
             insect.Spawn(m_bRightSpawner, m_gameManager, eType);
