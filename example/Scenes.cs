@@ -47,6 +47,8 @@ public static class Scenes
         Play_Button play = Button<Play_Button>("Play", main, 0.5f, 0.3f);
         play.m_nNewScene = "Game Scene";
         play.m_acMouseClickAudio = Click();
+        play.m_bScaleButton = true;
+        play.m_v3SelectedSize = new Vector3(1.2f, 1.2f, 1);
         Button<Exit_Button>("Exit", main, 0.9f, 0.1f).m_acMouseClickAudio = Click();
         Transition_Button toHowTo = Button<Transition_Button>("How To Play", main, 0.2f, 0.1f);
         toHowTo.m_menu = main;
@@ -72,6 +74,8 @@ public static class Scenes
             button.m_bScaleButton = true;
             button.m_v3SelectedSize = new Vector3(1.2f, 1.2f, 1);
             button.m_acMouseClickAudio = Click();
+            button.m_acMouseEnterAudio = new AudioClip("hover", 1);
+            button.m_acMouseExitAudio = new AudioClip("leave", 0.3f);
         }
         Gui(options, "options panel");
         options.AddComponent<ButtonManager>().m_arrMenuButtons = optionButtons;
@@ -88,7 +92,7 @@ public static class Scenes
             step.m_nNewScene = "Main Menu";
         }
 
-        GameObject scroller = Make("Credits", credits, 0.5f, 0);
+        GameObject scroller = Make("Credits Roll", credits, 0.5f, 0);
         Gui(scroller, "credits");
         scroller.AddComponent<CreditsScroller>();
         foreach (string member in new[] { "Ann", "Ben" })

@@ -19,9 +19,9 @@ public class HowToPlayManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The length check keeps an index already stepped past the end from reading outside the
+        // The bounds check keeps an index already stepped past either end from reading outside the
         // array during the frame before the scene load takes effect.
-        if (m_gBGImage != null && m_nCurrentSlide < m_tSlides.Length
+        if (m_gBGImage != null && m_nCurrentSlide >= 0 && m_nCurrentSlide < m_tSlides.Length
             && m_gBGImage.guiTexture.texture != m_tSlides[m_nCurrentSlide])
             m_gBGImage.guiTexture.texture = m_tSlides[m_nCurrentSlide];
 
