@@ -85,7 +85,7 @@ namespace UnityEngine
     {
         // A fixed frame time, scaled: 0 while paused.
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
+        internal static float time { get; set; }
         public static float timeScale = 1;
     }
 
