@@ -196,6 +196,7 @@ namespace UnityEngine
                 c.m_bDestroyed = true;
             foreach (Transform child in g.transform.m_children.ToArray())
                 Kill(child.gameObject);
+            g.transform.parent = null;
         }
 
         static bool Runs(Object o)
