@@ -178,7 +178,10 @@ namespace UnityEngine
                 AwakeTree(child.gameObject);
         }
 
-        static GameObject Root(GameObject g)
+        // The game object of a game object or of a component.
+        internal static GameObject Owner(Object o) { return o as GameObject ?? (o as Component)?.gameObject; }
+
+        internal static GameObject Root(GameObject g)
         {
             Transform t = g.transform;
             while (t.parent != null)
@@ -201,7 +204,7 @@ namespace UnityEngine
 
         static bool Runs(Object o)
         {
-            GameObject g = o as GameObject ?? (o as Component)?.gameObject;
+            GameObject g = Owner(o);
             return o && g && !g.m_bAsset && g.activeInHierarchy && (!(o is Behaviour b) || b.enabled);
         }
 
@@ -253,7 +256,7 @@ namespace UnityEngine
         // the copied hierarchy point at the copies.
         internal static Object Copy(Object original)
         {
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            GameObject source = Owner(original);
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(source, null, map);
             copy.name = source.name + "(Clone)";

@@ -31,7 +31,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             Object copy = Engine.Copy(original);
-            Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
+            Transform t = Engine.Owner(copy).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
@@ -42,10 +42,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object obj)
         {
-            Transform t = obj is GameObject g ? g.transform : ((Component)obj).transform;
-            while (t.parent != null)
-                t = t.parent;
-            t.gameObject.m_bKeep = true;
+            Engine.Root(Engine.Owner(obj)).m_bKeep = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
