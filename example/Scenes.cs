@@ -64,6 +64,8 @@ public static class Scenes
         Mute_Button mute = Button<Mute_Button>("Mute", options, 0.3f, 0.5f);
         mute.m_txOn = new Texture("sound on");
         mute.m_txOff = new Texture("sound off");
+        // Mute_Button shows its own on/off icon, so it has no default or hover texture.
+        mute.m_Default = mute.m_Hover = null;
         URL_Button store = Button<URL_Button>("Store", options, 0.5f, 0.5f);
         User_Choice_Button back = Button<User_Choice_Button>("Back", options, 0.7f, 0.5f);
         back.m_menu = options;

@@ -136,11 +136,21 @@ public class MenuTests
         Play.Run(0.1f);
         Assert.Equal("leave", mute.audio.clip.name);
 
+        GameObject store = Play.Find("Store");
+        Engine.Point(store);
+        Play.Run(0.1f);
+        Assert.Equal("Store lit", store.guiTexture.texture.name);
+        Assert.Equal("hover", store.audio.clip.name);
+        Play.Click(store);
+        Assert.DoesNotContain(Engine.Reports, r => r.StartsWith("open"));
+        Play.Run(0.3f);
+        Assert.Single(Engine.Reports, r => r.StartsWith("open"));
+
         ButtonManager manager = Object.FindObjectOfType<ButtonManager>();
         manager.AllowInput(false, true);
         Assert.False(manager.guiTexture.enabled || mute.guiTexture.enabled);
         Play.Click("Store", 1);
-        Assert.DoesNotContain(Engine.Reports, r => r.StartsWith("open"));
+        Assert.Single(Engine.Reports, r => r.StartsWith("open"));
         manager.AllowInput(true, true);
         Assert.True(manager.guiTexture.enabled && mute.guiTexture.enabled);
         Play.Click("Back", 1);
@@ -155,6 +165,9 @@ public class MenuTests
         Play.Click("Options");
         Play.Click("Mute", 0.5f);
         Assert.Equal(0, AudioListener.volume);
+        Assert.Equal("sound off", Play.Texture("Mute"));
+        Engine.Point(Play.Find("Store"));
+        Play.Run(0.1f);
         Assert.Equal("sound off", Play.Texture("Mute"));
 
         Application.LoadLevel("Main Menu");

@@ -50,36 +50,30 @@ public class BaseButton : MonoBehaviour {
     protected virtual void OnMouseEnter()
     {
 
-        // Hover effects only run if the left button went down this frame, so a plain hover does
-        // nothing.
-        if (Input.GetMouseButtonDown(0))
+        // sets texture if texture exists
+        if (m_Hover && selected == false)
         {
-            // sets texture if texture exists
-            if (m_Hover && selected == false)
-            {
-                if (guiTexture.texture != m_Hover)
-                    guiTexture.texture = m_Hover;
-            }
+            if (guiTexture.texture != m_Hover)
+                guiTexture.texture = m_Hover;
+        }
 
-            if (m_pButtonManager != null)
-            {
-                m_pButtonManager.SelectButton(m_nButtonNumber);
-            }
-            else
-            {
-                ResizeToSelected();
-            }
+        if (m_pButtonManager != null)
+        {
+            m_pButtonManager.SelectButton(m_nButtonNumber);
+        }
+        else
+        {
+            ResizeToSelected();
+        }
 
-            if (m_acMouseEnterAudio != null)
-            {
-                audio.clip = m_acMouseEnterAudio;
-                audio.Play();
+        if (m_acMouseEnterAudio != null)
+        {
+            audio.clip = m_acMouseEnterAudio;
+            audio.Play();
 
-                // Loop is set after Play, and cleared again on click or exit.
-                if (m_bLoopMouseEnterAudio)
-                    audio.loop = true;
-            }
-
+            // Loop is set after Play, and cleared again on click or exit.
+            if (m_bLoopMouseEnterAudio)
+                audio.loop = true;
         }
     }
 
