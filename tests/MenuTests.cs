@@ -132,13 +132,11 @@ public class MenuTests
         Assert.Equal(1, AudioListener.volume);
         Play.Run(0.3f);
         Assert.Equal(0, AudioListener.volume);
-        Engine.Point(Play.Find("Back"));
-        Play.Run(0.1f);
+        Play.Point("Back");
         Assert.Equal("leave", mute.audio.clip.name);
 
+        Play.Point("Store");
         GameObject store = Play.Find("Store");
-        Engine.Point(store);
-        Play.Run(0.1f);
         Assert.Equal("Store lit", store.guiTexture.texture.name);
         Assert.Equal("hover", store.audio.clip.name);
         Play.Click(store);
@@ -166,8 +164,7 @@ public class MenuTests
         Play.Click("Mute", 0.5f);
         Assert.Equal(0, AudioListener.volume);
         Assert.Equal("sound off", Play.Texture("Mute"));
-        Engine.Point(Play.Find("Store"));
-        Play.Run(0.1f);
+        Play.Point("Store");
         Assert.Equal("sound off", Play.Texture("Mute"));
 
         Application.LoadLevel("Main Menu");
@@ -237,11 +234,9 @@ public class MenuTests
         Play.Run(0.1f);
         Assert.True(roll.position.y < -0.9f);
 
-        Engine.Point(Play.Find("Ann"));
-        Play.Run(0.1f);
+        Play.Point("Ann");
         Assert.True(Shows("Ann Photo"));
-        Engine.Point(Play.Find("Ben"));
-        Play.Run(0.1f);
+        Play.Point("Ben");
         Assert.False(Shows("Ann Photo"));
         Assert.True(Shows("Ben Photo"));
     }

@@ -52,6 +52,12 @@ static class Play
         Run(after);
     }
 
+    public static void Point(string name)
+    {
+        Engine.Point(Find(name));
+        Run(0.1f);
+    }
+
     public static void Key(KeyCode key)
     {
         Engine.Press(key);
