@@ -77,6 +77,8 @@ public class GameTests
         float y = fly.transform.position.y;
         Play.Click(fly.gameObject, 1.2f);
         Assert.True(fly.transform.position.y < y - 1);
+        Quaternion tilt = fly.transform.rotation;
+        Assert.Equal(1, tilt.x * tilt.x + tilt.y * tilt.y + tilt.z * tilt.z + tilt.w * tilt.w, 3);
         Assert.All(fly.m_insectNumber.m_movingNumbers, d => Assert.Equal(slot.y, d.transform.position.y));
         Assert.Equal("", Play.Shown("Score Number"));
         Play.Run(1);

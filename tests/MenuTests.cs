@@ -35,7 +35,7 @@ public class MenuTests
     {
         Play.Menu();
         GlobalData data = GlobalData.GetGlobalData();
-        Assert.Equal(0.2f, data.m_fResolutionAdjustedOffset);
+        Assert.Equal(0.2f * 1920 / 1080, data.m_fResolutionAdjustedOffset, 4);
         data.m_fAllowInputTimer = 0.5f;
         Play.Run(0.2f);
         Assert.Equal(0.3f, data.m_fAllowInputTimer, 3);

@@ -98,5 +98,13 @@ public class RuleTests
             Assert.Equal(n + "×" + n + "=", Play.Shown("Equation Number"));
             Assert.Equal(n, Play.Carried(fly));
         }
+        // No minus sprite: a negative answer shows its digits alone.
+        foreach (int n in new[] { -5, -42 })
+        {
+            fly.m_insectNumber.SolutionToImage(n);
+            Assert.Equal(-n, Play.Carried(fly));
+            fly.m_insectNumber.SolutionToImageFly(n, 1);
+            Assert.Equal(-n, Play.Carried(fly));
+        }
     }
 }

@@ -52,11 +52,11 @@ public class BasicFly : Insect
              }
              else if (!m_bInPosition)
              {
-                 // Set quaternion to zero to prevent parent rotations from affecting movement
+                 // Set rotation to identity to prevent parent rotations from affecting movement
                  Quaternion originalRotation = transform.rotation;
-                 // Rotation is zeroed while moving the number so a rotated parent does not bend
+                 // Rotation is cleared while moving the number so a rotated parent does not bend
                  // its path, then restored.
-                 transform.rotation = new Quaternion(0, 0, 0, 0);
+                 transform.rotation = Quaternion.identity;
                  m_insectNumber.GoToEquation(m_vAnswerVector * Time.deltaTime);
                  transform.rotation = new Quaternion(originalRotation.x, originalRotation.y, originalRotation.z, originalRotation.w);
 

@@ -94,8 +94,8 @@ public sealed class GlobalData : MonoBehaviour
     void Start()
     {
         created = true;
-        // Both widths are ints, so the ratio is truncated: 1920 by 1080 gives 1, offset 0.2.
-        m_fResolutionAdjustedOffset = 0.2f * (Screen.currentResolution.width / Screen.currentResolution.height);
+        // The offset follows the aspect ratio: 1920 by 1080 gives about 0.356.
+        m_fResolutionAdjustedOffset = 0.2f * ((float)Screen.currentResolution.width / Screen.currentResolution.height);
     }
 
     void Update()

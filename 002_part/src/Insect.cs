@@ -204,11 +204,11 @@ public class Insect : MonoBehaviour
         // at the edge instead of letting it fall forever.
         if (m_bAnsweredCorrect) {
 			if( transform.position.x < -10 || transform.position.x > 10 || transform.position.y < -6 || transform.position.y > 6){
-				transform.rotation = new Quaternion();
+				transform.rotation = Quaternion.identity;
 				return;
 			}
 		}
-        transform.rotation = new Quaternion();
+        transform.rotation = Quaternion.identity;
         // The default fall rate of -3 is negated to 3 units per second along local down; rotation
         // is cleared first so the drop is straight.
         transform.Translate(Vector3.down * -m_fFallRate * Time.deltaTime);
@@ -250,7 +250,7 @@ public class Insect : MonoBehaviour
                             Quaternion qTemp = transform.rotation;
                             // Rotation is cleared while the number is set up and measured, then
                             // restored, so the falling spin does not affect its placement.
-                            transform.rotation = new Quaternion();
+                            transform.rotation = Quaternion.identity;
 
                             for (int Msg = 0; Msg < m_insectNumber.m_movingNumbers.Length; Msg++)
                             {

@@ -63,8 +63,9 @@ public class Mute_Button : BaseButton {
         }
         else
         {
-            // The else branch also runs when m_gData is null, and would fail on that null.
-            m_gData.m_bMute = false;
+            // The else branch also runs when m_gData is null; then only the volume and icon change.
+            if (m_gData)
+                m_gData.m_bMute = false;
 
             AudioListener.volume = 1;
 

@@ -178,6 +178,7 @@ public class NumberToImage : MonoBehaviour
 		Sprite[] txEquation = new Sprite[nNumImages];
 		int nPosition = 0;
 		FinalNumImageSprite(ref nPosition, ref txEquation, snNumImageIndex);
+		nNumImages = nPosition;
 
 		// Display into system
 		int nCurrentTex = 0;
@@ -211,6 +212,7 @@ public class NumberToImage : MonoBehaviour
 		Sprite[] txEquation = new Sprite[nNumImages];
 		int nPosition = 0;
 		FinalNumImageSprite(ref nPosition, ref txEquation, snNumImageIndex);
+		nNumImages = nPosition;
 		
 		// Display into system
 		int nCurrentTex = 0;
@@ -475,23 +477,23 @@ public class NumberToImage : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Entries below zero are skipped, so the sign slot of a negative number is never drawn. A
-	/// negated first digit is not skipped only when it is zero, and a positive index is needed for
-	/// m_aspNumbers.
+	/// The sign slot, the entry before the negated first digit, is skipped, so the minus sign gets
+	/// no image; Mathf.Abs lets the negated digit pick its plain sprite. nPosition ends as the
+	/// number of sprites set.
 	/// </summary>
 	void FinalNumImageSprite(ref int nPosition, ref Sprite[] spEquation, int[] anNumber)
 	{
 		// goes through every digit
 		for(int i = 0; i < anNumber.Length - 1; i ++)
 		{
-			if(anNumber[i] >= 0)
+			if(anNumber[i + 1] >= 0)
 			{
-				spEquation[nPosition] = m_aspNumbers[anNumber[i]];
+				spEquation[nPosition] = m_aspNumbers[Mathf.Abs(anNumber[i])];
 				nPosition += 1;
 			}
 		}
 
-		spEquation[nPosition] = m_aspNumbers[anNumber[anNumber.Length - 1]];
+		spEquation[nPosition] = m_aspNumbers[Mathf.Abs(anNumber[anNumber.Length - 1])];
 		nPosition += 1;
 	}
 }
