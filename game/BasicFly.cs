@@ -52,13 +52,12 @@ public class BasicFly : Insect
              }
              else if (!m_bInPosition)
              {
-                 // Set rotation to identity to prevent parent rotations from affecting movement
                  Quaternion originalRotation = transform.rotation;
                  // Rotation is cleared while moving the number so a rotated parent does not bend
                  // its path, then restored.
                  transform.rotation = Quaternion.identity;
                  m_insectNumber.GoToEquation(m_vAnswerVector * Time.deltaTime);
-                 transform.rotation = new Quaternion(originalRotation.x, originalRotation.y, originalRotation.z, originalRotation.w);
+                 transform.rotation = originalRotation;
 
                  Vector3 pos = m_insectNumber.m_movingNumbers[0].GetComponent<Transform>().position;
                  Vector3 correctPos = m_gameManager.m_vCorrectPosition;
@@ -101,7 +100,7 @@ public class BasicFly : Insect
         {
             // One speed level per 5 correct in a row, capped at 3: 12 correct gives level 2, so
             // speed is 120 percent.
-            bonusSpeedLevel = Mathf.Min((int)(m_gData.m_nSequentialCorrect / 5), 3);
+            bonusSpeedLevel = Mathf.Min(m_gData.m_nSequentialCorrect / 5, 3);
         }
 
         if (m_eState == InsectState.eSpawning)

@@ -111,8 +111,7 @@ public class GameManager : MonoBehaviour
             m_fDamageTimer = 0.0f;
 
         // Flashes the background after damage; alpha starts at 0.5 and fades to 0 over one second.
-        UnityEngine.Color col = new UnityEngine.Color(0.73f, 0.73f, 0.73f, m_fDamageTimer * 0.5f);
-        m_txBackground.color = col;
+        m_txBackground.color = new Color(0.73f, 0.73f, 0.73f, m_fDamageTimer * 0.5f);
     }
 
     public void GenerateEquation()
@@ -160,14 +159,12 @@ public class GameManager : MonoBehaviour
         m_nSecondNumber = nNumTwo;
         m_nCorrectAnswer = m_meEquationGenerator.GetWrongAnswers()[m_meEquationGenerator.RightAnswerIndex];
 
-        float width = 0.0f;
-
-        width = 0.8f;
+        float width = 0.8f;
 
         // Places the answer slot after the equation images, 0.8 per image plus 0.1 per answer
         // digit; 5 images and a two-digit answer give x 4.2.
         float xPos = width * m_numToImage.m_nNumImages + 0.1f * m_nCorrectAnswer.ToString().Length;
-        m_vCorrectPosition = (new Vector3( (xPos), -4.0f, m_numToImage.transform.position.z));
+        m_vCorrectPosition = new Vector3(xPos, -4.0f, m_numToImage.transform.position.z);
 
         // A new equation makes insects still carrying the old answer wrong, so the count restarts.
         m_aiManager.m_nNumRightAnswersOnScreen = 0;
@@ -217,7 +214,7 @@ public class GameManager : MonoBehaviour
         m_gData.m_nSequentialCorrect++;
         // Multiplier is one level per 5 in a row, capped at 3; each correct adds 100 plus 100 per
         // level, so 10 in a row scores 300.
-        m_nScoreMultiplier = Mathf.Min((int)(m_gData.m_nSequentialCorrect / 5), 3);
+        m_nScoreMultiplier = Mathf.Min(m_gData.m_nSequentialCorrect / 5, 3);
 
         // Check what golden fly to light
         int value = (m_gData.m_nSequentialCorrect / 5) % 3;

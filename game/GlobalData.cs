@@ -80,7 +80,7 @@ public sealed class GlobalData : MonoBehaviour
         else
         {
             // Keeps the screen awake during play.
-            Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
 
         m_instance = this;

@@ -260,12 +260,12 @@ public class Insect : MonoBehaviour
                             m_insectNumber.GoToEquationSetup();
 
 
-                            m_insectNumber.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+                            m_insectNumber.transform.position = transform.position;
 
                             // Offset from the first moving digit to the equation's answer slot.
                             m_vAnswerVector = new Vector3(m_gameManager.m_vCorrectPosition.x - m_insectNumber.m_movingNumbers[0].GetComponent<Transform>().position.x, m_gameManager.m_vCorrectPosition.y - m_insectNumber.m_movingNumbers[0].GetComponent<Transform>().position.y, m_gameManager.m_vCorrectPosition.z - m_insectNumber.m_movingNumbers[0].GetComponent<Transform>().position.z);
 
-                            transform.rotation = new Quaternion(qTemp.x, qTemp.y, qTemp.z, qTemp.w);
+                            transform.rotation = qTemp;
 
                             // Play SFX for answering question
                             if (m_gameManager.m_acCorrectAnswer != null)

@@ -158,7 +158,7 @@ public class NumberToImage : MonoBehaviour
 	{
 		float addtion = GlobalData.GetGlobalData().m_fResolutionAdjustedOffset;
 
-		transform.position = new Vector3(set.x, set.y, set.z);
+		transform.position = set;
 		float position = set.x + m_fEquationStart;
 		// The spacing here includes the resolution offset, and the first digit is moved right by
 		// one offset.

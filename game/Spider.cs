@@ -48,16 +48,14 @@ public class Spider : Insect
         }
         else
         {
-            transform.localScale = new Vector3(m_v3IntialScale.x, m_v3IntialScale.y, m_v3IntialScale.z);
+            transform.localScale = m_v3IntialScale;
         }
 			                                 
     	transform.Translate(new Vector3(v3Dir.x * direction, v3Dir.y * direction,0));
 
-		Vector3 v3Position = transform.position;
-		Vector3 v3Destination = m_v3Destination;
 		// z is included here, so the spider must share the destination's z of -1 to ever count as
 		// arrived.
-		if(Vector3.Distance(v3Position, v3Destination) < 0.1f)
+		if(Vector3.Distance(transform.position, m_v3Destination) < 0.1f)
 		{
 			SelectDestination();
         }
