@@ -131,7 +131,7 @@ public class AIManager : MonoBehaviour
                 numberIndex = Random.Range(0, m_gData.m_nGrade * 3 + 5);
 
                 if (m_nNumRightAnswersOnScreen == 0 || m_fAnswerTimer <= 0)
-                    numberIndex = 0;
+                    numberIndex = m_meEquationGenerator.RightAnswerIndex;
 
                 number = m_meEquationGenerator.GetWrongAnswers()[numberIndex];
 
@@ -141,7 +141,7 @@ public class AIManager : MonoBehaviour
                     // slots.
                     m_nSpawnedInsects++;
 
-                    if (numberIndex == 0)
+                    if (numberIndex == m_meEquationGenerator.RightAnswerIndex)
                     {
                         m_nNumRightAnswersOnScreen++;
                         m_fAnswerTimer = 7.5f;
