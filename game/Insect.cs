@@ -252,9 +252,9 @@ public class Insect : MonoBehaviour
                             // restored, so the falling spin does not affect its placement.
                             transform.rotation = Quaternion.identity;
 
-                            for (int Msg = 0; Msg < m_insectNumber.m_movingNumbers.Length; Msg++)
+                            for (int i = 0; i < m_insectNumber.m_movingNumbers.Length; i++)
                             {
-                                m_insectNumber.m_movingNumbers[Msg].transform.localScale = new Vector3(1, 1, 1);
+                                m_insectNumber.m_movingNumbers[i].transform.localScale = new Vector3(1, 1, 1);
                             }
 
                             m_insectNumber.GoToEquationSetup();

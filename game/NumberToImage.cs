@@ -175,9 +175,9 @@ public class NumberToImage : MonoBehaviour
 	{
 		int[] snNumImageIndex = GetNumImageIndex(nNumber);
 		int nNumImages = ImageCount(snNumImageIndex);
-		Sprite[] txEquation = new Sprite[nNumImages];
+		Sprite[] spEquation = new Sprite[nNumImages];
 		int nPosition = 0;
-		FinalNumImageSprite(ref nPosition, ref txEquation, snNumImageIndex);
+		FinalNumImageSprite(ref nPosition, ref spEquation, snNumImageIndex);
 		nNumImages = nPosition;
 
 		// Display into system
@@ -196,7 +196,7 @@ public class NumberToImage : MonoBehaviour
 				m_movingNumbers[i].transform.localScale = gData.GetSecondGradeNumberScale();
 			}
 
-			m_movingNumbers[i].ChangeImageSprite(txEquation[nCurrentTex]);
+			m_movingNumbers[i].ChangeImageSprite(spEquation[nCurrentTex]);
 			m_movingNumbers[i].transform.position = 
 				new Vector3(transform.position.x + m_fEquationOffset * nCurrentTex, 
 				            transform.position.y, 
@@ -209,9 +209,9 @@ public class NumberToImage : MonoBehaviour
 	{
 		int[] snNumImageIndex = GetNumImageIndex(nNumber);
 		int nNumImages = ImageCount(snNumImageIndex);
-		Sprite[] txEquation = new Sprite[nNumImages];
+		Sprite[] spEquation = new Sprite[nNumImages];
 		int nPosition = 0;
-		FinalNumImageSprite(ref nPosition, ref txEquation, snNumImageIndex);
+		FinalNumImageSprite(ref nPosition, ref spEquation, snNumImageIndex);
 		nNumImages = nPosition;
 		
 		// Display into system
@@ -230,7 +230,7 @@ public class NumberToImage : MonoBehaviour
 				m_movingNumbers[i].transform.localScale = gData.GetSecondGradeNumberScale();
 			}
 
-			m_movingNumbers[i].ChangeImageSprite(txEquation[nCurrentTex]);
+			m_movingNumbers[i].ChangeImageSprite(spEquation[nCurrentTex]);
 			// The scalar only affects spacing here; UpdatePositionFly ignores it.
 			m_movingNumbers[i].transform.position = 
 				new Vector3(transform.position.x + m_fEquationOffset * scalar * nCurrentTex, 

@@ -54,12 +54,12 @@ public class Pause_Button : BaseButton {
 
         // Equation numbers are hidden so they cannot be read during the pause; Resume shows them
         // again.
-        GameObject [] pFractions = GameObject.FindGameObjectsWithTag("Equation Number");
+        GameObject [] pEquationNumbers = GameObject.FindGameObjectsWithTag("Equation Number");
 
-        foreach (GameObject pFraction in pFractions)
+        foreach (GameObject pEquationNumber in pEquationNumbers)
         {
-            if (pFraction.GetComponent<GUITexture>())
-                pFraction.GetComponent<GUITexture>().enabled = false;
+            if (pEquationNumber.GetComponent<GUITexture>())
+                pEquationNumber.GetComponent<GUITexture>().enabled = false;
         }
 
         // Input is held off for half a second after pausing.

@@ -39,12 +39,12 @@ public class Resume_Button : BaseButton {
     public override void ButtonFunctionality()
     {
         // Equation numbers hidden by Pause_Button are shown again.
-        GameObject[] pFractions = GameObject.FindGameObjectsWithTag("Equation Number");
+        GameObject[] pEquationNumbers = GameObject.FindGameObjectsWithTag("Equation Number");
 
-        foreach (GameObject pFraction in pFractions)
+        foreach (GameObject pEquationNumber in pEquationNumbers)
         {
-            if (pFraction.GetComponent<GUITexture>())
-                pFraction.GetComponent<GUITexture>().enabled = true;
+            if (pEquationNumber.GetComponent<GUITexture>())
+                pEquationNumber.GetComponent<GUITexture>().enabled = true;
         }
 
         GameObject pPauseFade = GameObject.FindGameObjectWithTag("PauseFade");

@@ -39,7 +39,7 @@ public class Spider : Insect
 		v3Dir = new Vector3(v3Dir.x, v3Dir.y, 0);
 		v3Dir.Normalize();
 
-		float direction = -m_fInitialSpeed * Time.deltaTime;
+		float fSpeed = -m_fInitialSpeed * Time.deltaTime;
 
 		// Mirrors the sprite on x to face the direction of travel.
 		if(v3Dir.x > 0.0f)
@@ -51,7 +51,7 @@ public class Spider : Insect
             transform.localScale = m_v3IntialScale;
         }
 			                                 
-    	transform.Translate(new Vector3(v3Dir.x * direction, v3Dir.y * direction,0));
+    	transform.Translate(new Vector3(v3Dir.x * fSpeed, v3Dir.y * fSpeed,0));
 
 		// z is included here, so the spider must share the destination's z of -1 to ever count as
 		// arrived.

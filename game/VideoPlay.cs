@@ -22,10 +22,10 @@ public partial class VideoPlay : MonoBehaviour
 		// any later copy finds the tagged audio and destroys itself.
 		if (!GameObject.FindWithTag("Audio"))
 		{
-			GameObject original = (GameObject)UnityEngine.Object.Instantiate(audioObject, this.transform.position, Quaternion.identity);
+			GameObject audioInstance = (GameObject)UnityEngine.Object.Instantiate(audioObject, this.transform.position, Quaternion.identity);
 			count = false;
 			Application.DontDestroyOnLoad(this.gameObject);
-			Application.DontDestroyOnLoad(original);
+			Application.DontDestroyOnLoad(audioInstance);
 		}
 		else
 		{
